@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Configuration;
 using System.Windows.Forms;
 using System.IO;
 using System.Security.AccessControl;
@@ -111,7 +112,7 @@ namespace PruebaActualizacion
         {
             actualizador1.CodigoEmpresa = "P-01";
             actualizador1.RutaReportes = @"C:\torvevan\MCS C#\ReportesTest";
-            actualizador1.CadenaConexion = "Data Source='dbserver.example\\SQL2008R2';Initial Catalog='Torvevan';User Id='admin';Password='YOUR_PASSWORD'";
+            actualizador1.CadenaConexion = ConfigurationManager.ConnectionStrings["Torvevan"].ConnectionString;
 
             // Application.Restart is reached only when the search reports an applied update;
             // otherwise the form stays as it is.
@@ -127,7 +128,7 @@ namespace PruebaActualizacion
 
         private void Btn_Restaurar_Click(object sender, EventArgs e)
         {
-            ActualizadorSistema.Formularios.RestaurarActualizacion restaurador = new RestaurarActualizacion(@"C:\torvevan\MCS C#\ReportesTest", "Data Source='dbserver.example\\SQL2008R2';Initial Catalog='Torvevan';User Id='admin';Password='YOUR_PASSWORD'");
+            ActualizadorSistema.Formularios.RestaurarActualizacion restaurador = new RestaurarActualizacion(@"C:\torvevan\MCS C#\ReportesTest", ConfigurationManager.ConnectionStrings["Torvevan"].ConnectionString);
             restaurador.ShowDialog();
 
             // Restart happens only when the dialog set Restaurado to true.
@@ -141,6 +142,7 @@ namespace PruebaActualizacion
             }
             else
             {
+                restaurador.Dispose();
                 return;
             }
 

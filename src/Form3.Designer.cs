@@ -76,7 +76,7 @@ namespace PruebaActualizacion
             this.Btn_Pausar.Size = new System.Drawing.Size(75, 23);
             this.Btn_Pausar.TabIndex = 0;
             this.Btn_Pausar.Text = "&Pausar";
-            this.Btn_Pausar.Click += new System.EventHandler(this.Btn_Descargar_Click);
+            this.Btn_Pausar.Click += new System.EventHandler(this.Btn_Pausar_Click);
             // 
             // Form3
             // 

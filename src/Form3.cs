@@ -36,8 +36,8 @@ namespace PruebaActualizacion
                 archivo = new DescargadorArchivo(@"http://download.microsoft.com/download/E/E/2/EE2D29A1-2D5C-463C-B7F1-40E4170F5E2C/KinectSDK-v1.0-Setup.exe",
                     @"C:\Users\Torvevan\Desktop\ActualizadorSistemaCSharp\PruebaActualizacion\bin\Debug\KinetSDK.exe", 1024 * 5);
 
-                // The cast to Int32 throws OverflowException for totals above int.MaxValue.
-                progressBarControl1.Properties.Maximum = System.Convert.ToInt32(archivo.TotalBytes);
+                // The bar counts kilobytes, so that totals above int.MaxValue bytes still fit.
+                progressBarControl1.Properties.Maximum = System.Convert.ToInt32(archivo.TotalBytes / 1024);
 
                 // Polls progress until Finalizado; it only stops once the downloaded count equals
                 // the total, so a paused or cancelled download keeps this loop running.
@@ -48,13 +48,13 @@ namespace PruebaActualizacion
                         ModificarUI(() =>
                         {
                             labelControl1.Text = string.Format("Total Bytes: {0} | Bytes Escritos: {1}", archivo.TotalBytes, archivo.BytesDescargados);
-                            progressBarControl1.EditValue = archivo.BytesDescargados;
+                            progressBarControl1.EditValue = archivo.BytesDescargados / 1024;
                         });
                     }
                 });
 
-                // Starting from BytesDescargados (zero here) appends from the current offset.
-                archivo.Iniciar();
+                // Starting from BytesDescargados, zero here, writes the file anew.
+                archivo.Iniciar().ContinueWith(DescargaTerminada);
             }
             else if (Btn_Descargar.Text.Trim().Equals("&Pausar"))
             {
@@ -67,34 +67,55 @@ namespace PruebaActualizacion
 
                 // Resumes from the byte count already written; the Range request keeps the
                 // appended file contiguous.
-                archivo.Iniciar().ContinueWith(t =>
-                    ModificarUI(() =>
-                    {
-                        labelControl1.Text = "Completado!";
-                        Btn_Descargar.Text = "&Descargar";
-                    })
-                );
+                archivo.Iniciar().ContinueWith(DescargaTerminada);
             }
+        }
+
+        private void Btn_Pausar_Click(object sender, EventArgs e)
+        {
+            // Only pauses a running download; the first button then reads Continuar.
+            if (Btn_Descargar.Text.Trim().Equals("&Pausar"))
+                Btn_Descargar_Click(sender, e);
+        }
+
+        /// <summary>
+        /// Runs when a download run ends: a complete file says so and leaves the first button on
+        /// Descargar; a failure is shown and leaves it on Continuar, which resumes from the bytes
+        /// already written; a pause changes nothing.
+        /// </summary>
+        private void DescargaTerminada(Task descarga)
+        {
+            ModificarUI(() =>
+            {
+                if (archivo.Finalizado)
+                {
+                    labelControl1.Text = "Completado!";
+                    Btn_Descargar.Text = "&Descargar";
+                }
+                else if (descarga.IsFaulted)
+                {
+                    Btn_Descargar.Text = "Continuar";
+                    XtraMessageBox.Show(descarga.Exception.GetBaseException().Message);
+                }
+            });
         }
 
         private void Btn_Cancelar_Click(object sender, EventArgs e)
         {
+            // Nothing to cancel before the first download.
+            if (archivo == null)
+                return;
+
             // Pauses first so the loop stops writing while the question is shown.
             archivo.Pausar();
             if (XtraMessageBox.Show("Continuar? ", "CONTINUAR DESCARGA", System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.Question) == System.Windows.Forms.DialogResult.Yes)
             {
-                archivo.Iniciar().ContinueWith(t =>
-                   ModificarUI(() =>
-                   {
-                       labelControl1.Text = "Completado!";
-                   })
-               );
+                archivo.Iniciar().ContinueWith(DescargaTerminada);
                 return;
             }
             else
             {
-                // Cancelar aborts the HTTP request; it uses solicitudHttp, which is only set by an
-                // HTTP Iniciar.
+                // Cancelar aborts the HTTP request of the last run, if one was made.
                 archivo.Cancelar();
                 ModificarUI(() =>
                 {
@@ -122,11 +143,16 @@ namespace PruebaActualizacion
             private int tamanoPorcion;
             private IProgress<double> progreso;
             /// <summary>
-            /// Lazy so the total is fetched once, on first use; the Int32 conversion throws above
-            /// int.MaxValue.
+            /// Lazy so the total is fetched once, on first use.
             /// </summary>
             private Lazy<long> totalContenido;
             private HttpWebRequest solicitudHttp;
+            /// <summary>
+            /// The last run; the next one starts when it ends, from its byte count, and a run stops
+            /// once a newer one is asked for, so that two loops never append at once.
+            /// </summary>
+            private Task ejecucion = Task.CompletedTask;
+            private volatile int corrida;
 
             public long BytesDescargados { get; private set; }
 
@@ -157,7 +183,7 @@ namespace PruebaActualizacion
                 this.destino = destination;
                 this.desecharAlFinalizar = disposeOnCompletion;
                 this.tamanoPorcion = chunkSizeInBytes;
-                this.totalContenido = new Lazy<long>(() => Convert.ToInt32(this.GetTotalBytes()));
+                this.totalContenido = new Lazy<long>(this.GetTotalBytes);
                 this.progreso = progress;
 
                 this.BytesDescargados = 0;
@@ -170,7 +196,7 @@ namespace PruebaActualizacion
                 this.fuenteURL = fuente;
                 this.destino = destino;
                 this.tamanoPorcion = fragmentosBytes;
-                this.totalContenido = new Lazy<long>(() => Convert.ToInt32(this.GetTotalBytes()));
+                this.totalContenido = new Lazy<long>(this.GetTotalBytes);
                 this.progreso = progreso;
 
                 this.BytesDescargados = 0;
@@ -192,7 +218,7 @@ namespace PruebaActualizacion
                 }
             }
 
-            private async Task Iniciar(long rango)
+            private async Task Iniciar(long rango, int propia)
             {
                 // Guards direct calls; the public Iniciar always sets the flag first.
                 if (this.permitirEjecutar == false)
@@ -200,11 +226,10 @@ namespace PruebaActualizacion
 
                 if (this.fuenteStream != null)
                 {
-                    // Append mode means a restart without clearing the file leaves earlier bytes
-                    // in front of the new ones.
-                    using (var outStream = new FileStream(this.destino, FileMode.Append, FileAccess.Write, FileShare.ReadWrite))
+                    // A run from byte zero writes the file anew; a resumed one appends.
+                    using (var outStream = new FileStream(this.destino, rango == 0 ? FileMode.Create : FileMode.Append, FileAccess.Write, FileShare.ReadWrite))
                     {
-                        while (this.permitirEjecutar)
+                        while (this.permitirEjecutar && propia == this.corrida)
                         {
                             var buffer = new byte[this.tamanoPorcion];
                             var bytesLeidos = await this.fuenteStream.ReadAsync(buffer, 0, buffer.Length).ConfigureAwait(false);
@@ -241,17 +266,21 @@ namespace PruebaActualizacion
                     {
                         using (Stream respuestaStream = respuesta.GetResponseStream())
                         {
-                            using (var outStream = new FileStream(this.destino, FileMode.Append, FileAccess.Write, FileShare.ReadWrite))
+                            using (var outStream = new FileStream(this.destino, rango == 0 ? FileMode.Create : FileMode.Append, FileAccess.Write, FileShare.ReadWrite))
                             {
                                 // Pausing exits here after the current chunk; the response is then
                                 // disposed, and resuming issues a new request.
-                                while (this.permitirEjecutar)
+                                while (this.permitirEjecutar && propia == this.corrida)
                                 {
                                     var buffer = new byte[this.tamanoPorcion];
                                     var bytesLeidos = await respuestaStream.ReadAsync(buffer, 0, buffer.Length).ConfigureAwait(false);
 
                                     if (bytesLeidos == 0)
                                     {
+                                        // A connection closed before the whole file arrived is a
+                                        // failure, not the end of the download.
+                                        if (this.BytesDescargados < this.TotalBytes)
+                                            throw new IOException("La conexión se cerró antes de terminar la descarga.");
                                         break;
                                     }
 
@@ -271,7 +300,9 @@ namespace PruebaActualizacion
             public Task Iniciar()
             {
                 this.permitirEjecutar = true;
-                return this.Iniciar(this.BytesDescargados);
+                int propia = ++this.corrida;
+                return this.ejecucion = this.ejecucion.ContinueWith(t =>
+                    this.permitirEjecutar && propia == this.corrida ? this.Iniciar(this.BytesDescargados, propia) : Task.CompletedTask).Unwrap();
             }
 
             public void Pausar()
@@ -282,7 +313,7 @@ namespace PruebaActualizacion
             public void Cancelar()
             {
                 this.permitirEjecutar = false;
-                this.solicitudHttp.Abort();
+                this.solicitudHttp?.Abort();
             }
         }
     }

@@ -66,9 +66,8 @@ namespace PruebaActualizacion
                     valor = string.Format("{0:dd-MM-yyyy}", fecha);
                     break;
 
-                // hh is the 12-hour clock with no AM/PM, so 14:30 and 02:30 both yield "...0230".
-                case 12: // yyyyMMddhhmm
-                    valor = string.Format("{0:yyyyMMddhhmm}", fecha);
+                case 12: // yyyyMMddHHmm
+                    valor = string.Format("{0:yyyyMMddHHmm}", fecha);
                     break;
 
                 case 13: // yyyy-MM-dd HH:mm
@@ -145,8 +144,8 @@ namespace PruebaActualizacion
                     valor = string.Format("{0:dd-MM-yyyy}", Convert.ToDateTime(fecha));
                     break;
 
-                case 12: // yyyyMMddhhmm
-                    valor = string.Format("{0:yyyyMMddhhmm}", Convert.ToDateTime(fecha));
+                case 12: // yyyyMMddHHmm
+                    valor = string.Format("{0:yyyyMMddHHmm}", Convert.ToDateTime(fecha));
                     break;
 
                 case 13: // yyyy-MM-dd HH:mm

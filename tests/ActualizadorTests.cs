@@ -13,6 +13,7 @@ using Xunit;
 /// The update and its restore, as Form1 runs them, against the HTTP and SQL stand-ins. They share
 /// the program's folder (the test's bin folder), so they run one after another.
 /// </summary>
+[Collection("Formularios")]
 public class ActualizadorTests : IDisposable
 {
     private readonly string carpeta = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
