@@ -244,7 +244,7 @@ namespace PruebaActualizacion
                             this.BytesDescargados += bytesLeidos;
                             // Reports a fraction from 0 to 1; a TotalBytes of zero gives NaN or
                             // Infinity.
-                            this.progreso?.Report((double)this.BytesDescargados / (double)this.TotalBytes);
+                            this.progreso?.Report((double)this.BytesDescargados / this.TotalBytes);
                         }
 
                         await outStream.FlushAsync();
@@ -287,7 +287,7 @@ namespace PruebaActualizacion
                                     await outStream.WriteAsync(buffer, 0, bytesLeidos);
 
                                     this.BytesDescargados += bytesLeidos;
-                                    this.progreso?.Report((double)this.BytesDescargados / (double)this.TotalBytes);
+                                    this.progreso?.Report((double)this.BytesDescargados / this.TotalBytes);
                                 }
 
                                 await outStream.FlushAsync();
