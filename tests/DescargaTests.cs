@@ -74,6 +74,7 @@ public class DescargaTests
             Assert.True(archivo.Finalizado);
             Assert.Equal(datos, File.ReadAllBytes(destino));
         }
+        Directory.Delete(carpeta, true);
     }
 
     /// <summary>
